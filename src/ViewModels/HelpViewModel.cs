@@ -1,0 +1,6 @@
+namespace MyFirstLetters.ViewModels
+{
+    public class HelpViewModel : ViewModelBase
+    {
+    }
+}
