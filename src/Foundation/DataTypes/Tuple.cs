@@ -1,0 +1,17 @@
+/*
+ * The phone's 7.1 mscorlib has no System.Tuple, so the pages build their pairs from this one.
+ */
+namespace WindowsPhone.Foundation.DataTypes
+{
+    public class Tuple<T1, T2>
+    {
+        public Tuple(T1 item1, T2 item2)
+        {
+            Item1 = item1;
+            Item2 = item2;
+        }
+
+        public T1 Item1 { get; private set; }
+        public T2 Item2 { get; private set; }
+    }
+}
