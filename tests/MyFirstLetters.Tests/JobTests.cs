@@ -110,7 +110,7 @@ namespace MyFirstLetters.Tests
         public void TappingALetterPlaysItsRecordingExceptInAutoSlide()
         {
             SaveRecordingOf("A");
-            var viewModel = ArriveAtLearnItems();
+            ArriveAtLearnItems();
 
             Tap();
             Assert.Contains("Playing 16000 Hz, 1 channel(s), 0.10 seconds", Output.ToString());
