@@ -63,9 +63,10 @@ namespace MyFirstLetters.Utilities
                                                           {
                                                               var recordingDetails =
                                                                   _recordingsDataLoader.LoadData(string.Format("{0}/{1}", TARGET_DATA_FOLDER_NAME, item));
-                                                              recordingDetails.SourceFileName = string.Format("{0}/{1}", TARGET_DATA_FOLDER_NAME, item);
+                                                              if (recordingDetails != null)
+                                                                  recordingDetails.SourceFileName = string.Format("{0}/{1}", TARGET_DATA_FOLDER_NAME, item);
                                                               return recordingDetails;
-                                                          }).ToList();
+                                                          }).Where(x => x != null).ToList();
         }
 
         public Settings LoadSettings()

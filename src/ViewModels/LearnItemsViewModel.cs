@@ -123,7 +123,7 @@ namespace MyFirstLetters.ViewModels
                     return;
             }
 
-            CurrentLearnItem.Recording = _recorder.Start(CurrentLearnItem.Text + "_" + App.Settings.Language.Name);
+            CurrentLearnItem.Recording = _recorder.Start(CurrentLearnItem.Text + "_" + App.Settings.Language.Name.Replace('/', '-'));
             NotifyPropertyChanged("CanSwipe");
             _dispatcherTimer.Start();
             NotifyRecordingCommands();
@@ -131,6 +131,7 @@ namespace MyFirstLetters.ViewModels
 
         private void OnStopRecordingCommand(object obj)
         {
+            _dispatcherTimer.Stop();
             _recorder.Stop();
         }
 
@@ -164,7 +165,7 @@ namespace MyFirstLetters.ViewModels
 
         private void RecorderOnRecordingComplete(object sender, EventArgs eventArgs)
         {
-            App.DataHandler.SaveRecording(CurrentLearnItem.Recording, CurrentLearnItem.Text + "_" + App.Settings.Language.Name);
+            App.DataHandler.SaveRecording(CurrentLearnItem.Recording, CurrentLearnItem.Text + "_" + App.Settings.Language.Name.Replace('/', '-'));
             NotifyPropertyChanged("CanSwipe");
             NotifyRecordingCommands();
         }
@@ -244,7 +245,7 @@ namespace MyFirstLetters.ViewModels
                             Text = App.Settings.Language.Alphabet.ElementAt(i).ToString(CultureInfo.InvariantCulture),
                             Recording =
                                 GetLearnItemRecording(App.Settings.Language.Alphabet.ElementAt(i).ToString(
-                                    CultureInfo.InvariantCulture) + "_" + App.Settings.Language.Name)
+                                    CultureInfo.InvariantCulture) + "_" + App.Settings.Language.Name.Replace('/', '-'))
                         });
             }
 

@@ -1,7 +1,7 @@
 /*
  * Stands in for the phone platform's UI thread: the Dispatcher runs what BeginInvoke posts, one at
  * a time and in order, on one thread of its own, and a DispatcherTimer raises Tick on that thread
- * every Interval while started.
+ * every Interval while started; Start on a started timer leaves it as it is.
  */
 using System.Collections.Concurrent;
 using System.Threading;
@@ -48,7 +48,8 @@ namespace System.Windows.Threading
 
         public void Start()
         {
-            Stop();
+            if (_timer != null)
+                return;
             Timer timer = null;
             timer = new Timer(state => Deployment.Current.Dispatcher.BeginInvoke(() =>
                 {

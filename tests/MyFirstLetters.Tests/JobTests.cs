@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using MyFirstLetters.Converters;
 using MyFirstLetters.Model;
 using Xunit;
@@ -73,7 +74,6 @@ namespace MyFirstLetters.Tests
             OnUiThread(() => viewModel.StartRecordingCommand.Execute(null));
             Assert.True(viewModel.IsRecording);
             WaitFor(() => !viewModel.IsRecording, 15);
-            File.Delete(input);
 
             var wave = ReadFile("recordings/A_English.wav");
             var header = new BinaryReader(new MemoryStream(wave));
@@ -104,6 +104,31 @@ namespace MyFirstLetters.Tests
             Assert.False(viewModel.IsRecording);
             Assert.Equal("recordings/A_English.wav", viewModel.CurrentLearnItem.Recording.FilePath);
             Assert.Equal(wave, ReadFile("recordings/A_English.wav"));
+
+            // A recording stopped early leaves the next one its full five seconds.
+            Answer("OK\nOK\n");
+            OnUiThread(() =>
+                {
+                    viewModel.StartRecordingCommand.Execute(null);
+                    viewModel.StopRecordingCommand.Execute(null);
+                });
+            WaitFor(() => !viewModel.IsRecording, 5);
+            Thread.Sleep(2000);
+            OnUiThread(() => viewModel.StartRecordingCommand.Execute(null));
+            WaitFor(() => !viewModel.IsRecording, 15);
+            Assert.True(ReadFile("recordings/A_English.wav").Length - 44 >= 5 * 32000);
+
+            // The '/' in this language's name is kept out of the file names.
+            App.Settings.Language = new Language("Danish/Norwegian");
+            viewModel = ArriveAtLearnItems();
+            OnUiThread(() =>
+                {
+                    viewModel.StartRecordingCommand.Execute(null);
+                    viewModel.StopRecordingCommand.Execute(null);
+                });
+            WaitFor(() => !viewModel.IsRecording, 5);
+            Assert.True(ArriveAtLearnItems().CurrentLearnItem.HasRecording);
+            File.Delete(input);
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using MyFirstLetters.Model;
 using Xunit;
 
@@ -16,17 +17,23 @@ namespace MyFirstLetters.Tests
         }
 
         [Fact]
-        public void ADamagedSettingsFileReadsAsNoSettings()
+        public void DamagedSettingsAndRecordingFilesReadAsNone()
         {
             using (var file = new StreamWriter(Store.CreateFile("settings/settings.xml")))
             {
                 file.Write("<Settings><Language>");
+            }
+            SaveRecordingOf("A");
+            using (var file = new StreamWriter(Store.CreateFile("data/B_English.dat")))
+            {
+                file.Write("<RecordingDetails>");
             }
             Restart();
 
             Assert.Equal("English", App.Settings.Language.Name);
             Assert.Equal(5, App.Settings.NumberOfLettersToDisplay);
             Assert.Equal(2, App.Settings.SlideDelay);
+            Assert.Equal(new[] { "A" }, ArriveAtLearnItems().LearnItems.Where(x => x.HasRecording).Select(x => x.Text));
         }
 
         [Fact]
