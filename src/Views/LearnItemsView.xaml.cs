@@ -71,7 +71,7 @@ namespace MyFirstLetters.Views
             Debug.Assert(pv != null, "pv != null");
 
             // Each selection change draws a pair that differs from the previous one.
-            var matchingColor = _matchingColors.ElementAt(GetRandomIndexForMathingColors());
+            var matchingColor = _matchingColors.ElementAt(GetRandomIndexForMatchingColors());
 
             LayoutRoot.Background = matchingColor.Item1;
 
@@ -124,7 +124,7 @@ namespace MyFirstLetters.Views
         /// Because the field starts at 0, the first pick is always 1 to 6. The list must hold at
         /// least two pairs for the loop to finish.
         /// </summary>
-        private int GetRandomIndexForMathingColors()
+        private int GetRandomIndexForMatchingColors()
         {
             var rand = new Random();
 
