@@ -8,7 +8,6 @@
  */
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Navigation;
 using Microsoft.Phone.Controls;

@@ -3,7 +3,6 @@
  * opening the store on first use and making sure the data folder exists before each save.
  */
 using System;
-using System.IO;
 using System.IO.IsolatedStorage;
 using System.Runtime.Serialization;
 

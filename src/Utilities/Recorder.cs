@@ -9,7 +9,6 @@ using System;
 using System.IO;
 using System.IO.IsolatedStorage;
 using Microsoft.Xna.Framework.Audio;
-using Microsoft.Xna.Framework.Media;
 using MyFirstLetters.Model;
 
 namespace MyFirstLetters.Utilities
@@ -19,7 +18,7 @@ namespace MyFirstLetters.Utilities
         private const string TARGET_RECORDING_FOLDER_NAME = "recordings";
         private const string RECORDINGS_FILE_EXTENSION = ".wav";
 
-        private Microsoft.Xna.Framework.Audio.Microphone _currentMicrophone;
+        private Microphone _currentMicrophone;
         private MemoryStream _currentRecordingStream;
         /// <summary>
         /// Sized to hold exactly one microphone buffer duration, so each BufferReady read fills it.
@@ -43,7 +42,7 @@ namespace MyFirstLetters.Utilities
             // sample rate.
             if (_currentMicrophone == null)
             {
-                _currentMicrophone = Microsoft.Xna.Framework.Audio.Microphone.Default;
+                _currentMicrophone = Microphone.Default;
                 _currentMicrophone.BufferReady += CurrentMicrophoneBufferReady;
                 _audioBuffer = new byte[_currentMicrophone.GetSampleSizeInBytes(_currentMicrophone.BufferDuration)];
                 _sampleRate = _currentMicrophone.SampleRate;
