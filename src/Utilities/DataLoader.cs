@@ -23,24 +23,22 @@ namespace MyFirstLetters.Utilities
 
         public T LoadData(string sourceName)
         {
-            var storedSettings = default(T);
+            var storedData = default(T);
 
-            var path = sourceName;
-
-            if (IsoFile.FileExists(path))
+            if (IsoFile.FileExists(sourceName))
             {
-                using (var isoStream = IsoFile.OpenFile(path, FileMode.Open))
+                using (var isoStream = IsoFile.OpenFile(sourceName, FileMode.Open))
                 {
                     try
                     {
-                        storedSettings = (T) _mySerializer.ReadObject(isoStream);
+                        storedData = (T) _mySerializer.ReadObject(isoStream);
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
                     }
                 }
             }
-            return storedSettings;
+            return storedData;
         }
     }
 }

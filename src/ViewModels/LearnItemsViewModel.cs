@@ -266,7 +266,7 @@ namespace MyFirstLetters.ViewModels
             return
                 App.Recordings.SingleOrDefault(x => x.SourceFileName == DATA_CATALOG + partOfFileName + ".dat");
         }
-    }
 
-    #endregion
+        #endregion
+    }
 }

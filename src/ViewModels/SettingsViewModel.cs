@@ -97,8 +97,7 @@ namespace MyFirstLetters.ViewModels
 
         private void CreateAutoSlideDelaySeconds()
         {
-            var nrSeconds = new List<int> {1, 2, 3, 4, 5};
-            AutoSlideDelaySeconds = nrSeconds;
+            AutoSlideDelaySeconds = new List<int> {1, 2, 3, 4, 5};
         }
 
         private void OnDeleteAllRecordingsCommand(object obj)
