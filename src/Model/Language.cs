@@ -37,19 +37,19 @@ namespace MyFirstLetters.Model
                     switch (Name)
                     {
                         case "English":
-                            _alphabet = Model.Alphabets.English;
+                            _alphabet = Alphabets.English;
                             break;
                         case "Swedish":
-                            _alphabet = Model.Alphabets.Swedish;
+                            _alphabet = Alphabets.Swedish;
                             break;
                         case "Danish/Norwegian":
-                            _alphabet = Model.Alphabets.DanishAndNorwegian;
+                            _alphabet = Alphabets.DanishAndNorwegian;
                             break;
                         case "German":
-                            _alphabet = Model.Alphabets.German;
+                            _alphabet = Alphabets.German;
                             break;
                         case "Finnish":
-                            _alphabet = Model.Alphabets.Finnish;
+                            _alphabet = Alphabets.Finnish;
                             break;
                         default:
                             throw new Exception(string.Format("Alphabet is missing for language {0}", Name));
