@@ -123,7 +123,7 @@ namespace MyFirstLetters.ViewModels
                     return;
             }
 
-            CurrentLearnItem.Recording = _recorder.Start(CurrentLearnItem.Text + "_" + App.Settings.Language.Name.Replace('/', '-'));
+            CurrentLearnItem.Recording = _recorder.Start(CurrentLearnItem.Text + "_" + LanguageInFileNames);
             NotifyPropertyChanged("CanSwipe");
             _dispatcherTimer.Start();
             NotifyRecordingCommands();
@@ -165,7 +165,7 @@ namespace MyFirstLetters.ViewModels
 
         private void RecorderOnRecordingComplete(object sender, EventArgs eventArgs)
         {
-            App.DataHandler.SaveRecording(CurrentLearnItem.Recording, CurrentLearnItem.Text + "_" + App.Settings.Language.Name.Replace('/', '-'));
+            App.DataHandler.SaveRecording(CurrentLearnItem.Recording, CurrentLearnItem.Text + "_" + LanguageInFileNames);
             NotifyPropertyChanged("CanSwipe");
             NotifyRecordingCommands();
         }
@@ -245,7 +245,7 @@ namespace MyFirstLetters.ViewModels
                             Text = App.Settings.Language.Alphabet.ElementAt(i).ToString(CultureInfo.InvariantCulture),
                             Recording =
                                 GetLearnItemRecording(App.Settings.Language.Alphabet.ElementAt(i).ToString(
-                                    CultureInfo.InvariantCulture) + "_" + App.Settings.Language.Name.Replace('/', '-'))
+                                    CultureInfo.InvariantCulture) + "_" + LanguageInFileNames)
                         });
             }
 
@@ -256,6 +256,12 @@ namespace MyFirstLetters.ViewModels
             }
 
             CurrentLearnItem = LearnItems.First();
+        }
+
+        // A '/' in the language's name would point into a folder that doesn't exist.
+        private static string LanguageInFileNames
+        {
+            get { return App.Settings.Language.Name.Replace('/', '-'); }
         }
 
         private static RecordingDetails GetLearnItemRecording(string partOfFileName)
